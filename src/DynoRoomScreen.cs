@@ -192,7 +192,7 @@ public class DynoRoomScreen : MonoBehaviour {
 	
 	void ShowResults() {
 		runsLeft.text = "You have " + GameState.DynoBalance.ToString() + " runs left.";
-		results.SetActive(true);
+		this.results.SetActive(true);
 		dynoRoom.SetActive(false);
 		graph.SetActive(true);
 		dynometer.maxRPM = (int)(GameState.CurrentVehicle.MaxRevs() + 1200);		

@@ -143,9 +143,8 @@ public class Dynometer : MonoBehaviour {
 		// check there are any previous graph values and update the maxheightforaxis if the previous was higher
 		if (graphValuesPreviousHP != null) {
 			if (graphValuesPreviousHP.Count > 0) {
-				// Only every other previous point is checked here, since that list holds points
-				// rather than x/y pairs.
-				for (int i = 0; i < graphValuesPreviousHP.Count; i += 2) {
+				// That list holds points rather than x/y pairs, so every point is checked.
+				for (int i = 0; i < graphValuesPreviousHP.Count; i++) {
 					if (graphValuesPreviousHP [i].y * 1.1f > maxHeightForAxis) {
 						maxHeightForAxis = graphValuesPreviousHP[i].y * 1.1f;
 						maxHeightForAxis += 1;
@@ -166,10 +165,12 @@ public class Dynometer : MonoBehaviour {
 
 		graph.yAxis.AxisMaxValue = maxHeightForAxis;
 
-		toReturn.readings = new Vector2[graphValuesHP.Count];
+		// Filled before it is handed over: setting readings works out the torque from them.
+		Vector2[] readings = new Vector2[graphValuesHP.Count];
 		for (int i = 0; i < graphValuesHP.Count; i++) {
-			toReturn.readings[i] = graphValuesHP[i];
+			readings[i] = graphValuesHP[i];
 		}
+		toReturn.readings = readings;
 		showResultsNextFrame = true;
 		return toReturn;
 	}

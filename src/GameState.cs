@@ -525,15 +525,12 @@ public class GameState
 
     public static void SpendCash(long amount)
     {
-        // Adds amount to the balance, so a spend has to be passed as a negative value.
-        SetCashBalance(GameState.Cash + (long)amount);
+        SetCashBalance(GameState.Cash - (long)amount);
     }
 
     public static void SpendGold(int amount)
     {
-        // Adds amount, as SpendCash does; the sign of the call decides whether gold goes up or
-        // down.
-        SetGoldBalance(GameState.Gold + amount);
+        SetGoldBalance(GameState.Gold - amount);
     }
 
     public static void Spend(int amount)

@@ -5,6 +5,11 @@ public class LOD : MonoBehaviour
 	public GameObject[] medium;
 	public GameObject[] high;
 
+	// Applies the graphics quality chosen on the settings screen.
+	void Start(){
+		SetLOD(DataStore.GetInt("GraphicsQuality", 2));
+	}
+
 	/// <summary>
 	/// Level 1 hides medium and high, 2 shows medium only, 3 shows both; any other level changes
 	/// nothing.

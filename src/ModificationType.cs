@@ -1,0 +1,10 @@
+public enum ModificationType
+{
+	ENGINE,
+	EXHAUST,
+	FORCEDINDUCTION,
+	CHASSIS,
+	TIRES,
+	DRIVELINE,
+	APPEARANCE
+}

@@ -1,0 +1,67 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game afresh for a test, through the example's own scene, and plays it as the engine
+/// would: button presses, frames and the mouse.
+/// </summary>
+public static class Play
+{
+	public static void FreshGame()
+	{
+		Engine.Clear();
+		PlayerPrefs.DeleteAll();
+		RemoteServer.remoteCodeGrant = RemoteServer.EMPTY_GRANT;
+		Input.SetMouseButton(false);
+		Scene.Build();
+		// The game's static state is loaded once a run; a fresh save loads it again.
+		GameState.currentRace = null;
+		GameState.MultiplayerRaces = null;
+		GameState.playerLaneIndex = 0;
+		typeof(GameState).GetField("currentVehicle", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(GameState).TypeInitializer.Invoke(null, null);
+		typeof(Vehicle).TypeInitializer.Invoke(null, null);
+		Engine.Frame(Scene.FRAME_TIME);
+	}
+
+	public static void Press(string objectName, string method, object argument = null)
+	{
+		Scene.Find(objectName).SendMessage(method, argument);
+		Engine.Frame(Scene.FRAME_TIME);
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+			Engine.Frame(Scene.FRAME_TIME);
+	}
+
+	public static T Screen<T>(string name) where T : Component
+	{
+		return Scene.Find(name).GetComponent<T>();
+	}
+
+	public static string Message
+	{
+		get { return UIController.Instance.message.text; }
+	}
+
+	/// <summary>
+	/// Holds the mouse down on a collider for a frame, as a finger on a button.
+	/// </summary>
+	public static void Hold(string collider)
+	{
+		Input.mousePosition = Scene.Find(collider).transform.position;
+		Input.SetMouseButton(true);
+		Engine.Frame(Scene.FRAME_TIME);
+	}
+
+	public static void Release()
+	{
+		Input.SetMouseButton(false);
+		Engine.Frame(Scene.FRAME_TIME);
+	}
+}
