@@ -50,6 +50,12 @@ public static class Scene
 		SetRange(tune.tirePSI, 5f, 40f, 1f);
 		SetRange(tune.fuelRate, -19f, 19f, 1f);
 		SetRange(tune.ignitionTiming, -19f, 19f, 1f);
+		foreach (FieldInfo field in typeof(TuneScreen).GetFields())
+		{
+			TuningSlider slider = field.GetValue(tune) as TuningSlider;
+			if (slider != null)
+				slider.mySlider.onChange = slider.ValueChange;
+		}
 		foreach (TuningSlider suspension in new TuningSlider[] { tune.rearRebound, tune.rearCompression, tune.rearTravel, tune.rearStiffness })
 			SetRange(suspension, 0f, 10f, 0.5f);
 

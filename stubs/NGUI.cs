@@ -14,6 +14,8 @@ public class UIButton : MonoBehaviour
 public class UISlider : MonoBehaviour
 {
 	private float current;
+	// What the scene wires to the slider's change, such as TuningSlider.ValueChange.
+	public System.Action onChange;
 
 	/// <summary>
 	/// Kept in 0..1, as the widget does.
@@ -21,7 +23,12 @@ public class UISlider : MonoBehaviour
 	public float value
 	{
 		get { return current; }
-		set { current = Mathf.Clamp(value, 0f, 1f); }
+		set
+		{
+			current = Mathf.Clamp(value, 0f, 1f);
+			if (onChange != null)
+				onChange();
+		}
 	}
 }
 

@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -22,9 +23,21 @@ public static class Play
 		GameState.MultiplayerRaces = null;
 		GameState.playerLaneIndex = 0;
 		typeof(GameState).GetField("currentVehicle", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		typeof(GameState).TypeInitializer.Invoke(null, null);
-		typeof(Vehicle).TypeInitializer.Invoke(null, null);
+		Reload(typeof(GameState));
+		Reload(typeof(Vehicle));
 		Engine.Frame(Scene.FRAME_TIME);
+	}
+
+	/// <summary>
+	/// Runs a class's static constructor again, as a new start of the game would.
+	/// </summary>
+	public static void Reload(System.Type type)
+	{
+		DynamicMethod rerun = new DynamicMethod("Reload" + type.Name, null, null, type.Module, true);
+		ILGenerator il = rerun.GetILGenerator();
+		il.Emit(OpCodes.Call, type.TypeInitializer);
+		il.Emit(OpCodes.Ret);
+		rerun.Invoke(null, null);
 	}
 
 	public static void Press(string objectName, string method, object argument = null)
