@@ -246,6 +246,7 @@ public static class Scene
 
 		ApplyVehicleStyle style = car.AddComponent<ApplyVehicleStyle>();
 		style.bodyRenderer = (MeshRenderer)Painted(body, 1);
+		style.useAlternativeMaterial = true;
 		style.zoomies = car.transform.Find("Exhausts/Zoomies").gameObject;
 		style.sideExit = car.transform.Find("Exhausts/SideExit").gameObject;
 		FillBlanks(style);
