@@ -3,12 +3,6 @@ using Xunit;
 
 public class DynoRoomTests
 {
-	static DynoRoomScreen OpenDyno()
-	{
-		Play.Press("UI", "ShowScreen", "Dyno");
-		return Play.Screen<DynoRoomScreen>("Dyno");
-	}
-
 	static void Run(DynoRoomScreen dyno)
 	{
 		Play.Press("Dyno", "RunNow");
@@ -20,7 +14,7 @@ public class DynoRoomTests
 	public void ARunPastTheLimitShowsItsResultsAfterTheDelay()
 	{
 		Play.FreshGame();
-		DynoRoomScreen dyno = OpenDyno();
+		DynoRoomScreen dyno = Play.Open<DynoRoomScreen>("Dyno");
 		Play.Press("Dyno", "RunNow");
 		Assert.Equal(4, GameState.DynoBalance);
 		AxisCarController controller = dyno.vehicle.GetComponent<AxisCarController>();
@@ -46,13 +40,13 @@ public class DynoRoomTests
 	public void TheGraphShowsThePreviousRunBesideThisOne()
 	{
 		Play.FreshGame();
-		DynoRoomScreen dyno = OpenDyno();
+		DynoRoomScreen dyno = Play.Open<DynoRoomScreen>("Dyno");
 		Run(dyno);
 		WMG_List<Vector2> first = dyno.dynometer.horsepower.pointValues;
 		Assert.Equal(first, dyno.dynometer.previousHorsepower.pointValues);
 
 		Play.Press("UI", "ShowScreen", "Tune");
-		OpenDyno();
+		Play.Open<DynoRoomScreen>("Dyno");
 		Run(dyno);
 		Assert.NotEqual(first, dyno.dynometer.horsepower.pointValues);
 		Assert.Equal(first, dyno.dynometer.previousHorsepower.pointValues);
@@ -65,7 +59,7 @@ public class DynoRoomTests
 		Play.FreshGame();
 		GameState.IsMember = true;
 		GameState.AddGold(160);
-		DynoRoomScreen dyno = OpenDyno();
+		DynoRoomScreen dyno = Play.Open<DynoRoomScreen>("Dyno");
 		Assert.Equal("160 Gold", dyno.option2Cost.text);
 
 		Play.Press("Dyno", "BuyOption2");
@@ -80,7 +74,7 @@ public class DynoRoomTests
 		Play.FreshGame();
 		for (int i = 0; i < 5; i++)
 			GameState.SpendDyno();
-		DynoRoomScreen dyno = OpenDyno();
+		DynoRoomScreen dyno = Play.Open<DynoRoomScreen>("Dyno");
 		Assert.False(dyno.startButton.activeSelf);
 		Assert.True(dyno.buyRunsScreen.activeSelf);
 		Assert.Equal("100 Gold", dyno.option1Cost.text);

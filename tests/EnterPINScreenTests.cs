@@ -3,24 +3,12 @@ using Xunit;
 
 public class EnterPINScreenTests
 {
-	static EnterPINScreen OpenPIN()
-	{
-		Play.Press("UI", "ShowScreen", "PIN");
-		return Play.Screen<EnterPINScreen>("PIN");
-	}
-
-	static void Type(string keys)
-	{
-		foreach (char key in keys)
-			Play.Press("PIN", "Entry", key.ToString());
-	}
-
 	[Fact]
 	public void TheKeypadTakesSixCharactersAndOnePoint()
 	{
 		Play.FreshGame();
-		EnterPINScreen pin = OpenPIN();
-		Type("1..23456");
+		EnterPINScreen pin = Play.Open<EnterPINScreen>("PIN");
+		Play.Type("PIN", "1..23456");
 		Assert.Equal("1.2345", pin.current.text);
 		Play.Press("PIN", "Backspace");
 		Assert.Equal("1.234", pin.current.text);
@@ -38,8 +26,8 @@ public class EnterPINScreenTests
 		MultiplayerRace hosted = (MultiplayerRace)GameState.currentRace;
 		GameState.currentRace = null;
 
-		EnterPINScreen pin = OpenPIN();
-		Type(hosted.password);
+		EnterPINScreen pin = Play.Open<EnterPINScreen>("PIN");
+		Play.Type("PIN", hosted.password);
 		Play.Press("PIN", "Done");
 		Assert.Same(hosted, GameState.currentRace);
 		Assert.Equal(1, GameState.playerLaneIndex);
@@ -51,8 +39,8 @@ public class EnterPINScreenTests
 	public void AnUnknownPinFindsNoRace()
 	{
 		Play.FreshGame();
-		OpenPIN();
-		Type("123456");
+		Play.Open<EnterPINScreen>("PIN");
+		Play.Type("PIN", "123456");
 		Play.Press("PIN", "Done");
 		Assert.Equal("Race not found!", Play.Message);
 		Assert.Null(GameState.currentRace);
@@ -64,8 +52,8 @@ public class EnterPINScreenTests
 		Play.FreshGame();
 		MultiplayerManager.Instance.CreateRace(new MultiplayerRace("Rich", 0f, 50000, "Blown", "Full Slicks", MultiplayerRaceType.GRUDGE, "654321", TreeType.FULL, 0));
 		GameState.currentRace = null;
-		OpenPIN();
-		Type("654321");
+		Play.Open<EnterPINScreen>("PIN");
+		Play.Type("PIN", "654321");
 		Play.Press("PIN", "Done");
 		Assert.True(Scene.Find("BuyCoins").activeSelf);
 		Assert.Equal("You don't have enough cash for that wager. You can buy gold to continue.", Play.Message);
@@ -76,9 +64,9 @@ public class EnterPINScreenTests
 	public void ARemoteCodeGrantsOnlyWhatTheServerGrants()
 	{
 		Play.FreshGame();
-		EnterPINScreen pin = OpenPIN();
+		EnterPINScreen pin = Play.Open<EnterPINScreen>("PIN");
 		pin.isRemote = true;
-		Type("777");
+		Play.Type("PIN", "777");
 		Play.Press("PIN", "Done");
 		Assert.Equal("Success - thanks!", Play.Message);
 		Assert.Equal(21000, GameState.Cash);
@@ -87,7 +75,7 @@ public class EnterPINScreenTests
 		Assert.False(GameState.IsMember);
 
 		RemoteServer.remoteCodeGrant = "50,1000,12,1,1,10";
-		pin = OpenPIN();
+		pin = Play.Open<EnterPINScreen>("PIN");
 		pin.isRemote = true;
 		Play.Press("PIN", "Done");
 		Assert.Equal(50, GameState.Gold);
@@ -102,10 +90,10 @@ public class EnterPINScreenTests
 	public void ABetaPinIsRefused()
 	{
 		Play.FreshGame();
-		EnterPINScreen pin = OpenPIN();
+		EnterPINScreen pin = Play.Open<EnterPINScreen>("PIN");
 		Play.Press("PIN", "GameLocked");
 		Assert.False(pin.cancelButton.activeSelf);
-		Type("123456");
+		Play.Type("PIN", "123456");
 		Play.Press("PIN", "Done");
 		Assert.Equal("Invalid BETA PIN.", Play.Message);
 		Assert.Equal(0, DataStore.GetInt("BUL"));

@@ -2,12 +2,6 @@ using Xunit;
 
 public class HostScreenTests
 {
-	static HostScreen OpenHost()
-	{
-		Play.Press("UI", "ShowScreen", "Host");
-		return Play.Screen<HostScreen>("Host");
-	}
-
 	static void Press(string method, int times)
 	{
 		for (int i = 0; i < times; i++)
@@ -18,7 +12,7 @@ public class HostScreenTests
 	public void WagerStepsGrowWithTheWagerAndStopAtTheBalance()
 	{
 		Play.FreshGame();
-		HostScreen host = OpenHost();
+		HostScreen host = Play.Open<HostScreen>("Host");
 		Assert.Equal("$100", host.wager.text);
 		Press("IncrementWager", 9);
 		Assert.Equal("$1,000", host.wager.text);
@@ -38,7 +32,7 @@ public class HostScreenTests
 	public void ATypedWagerIsCheckedAgainstTheBalances()
 	{
 		Play.FreshGame();
-		HostScreen host = OpenHost();
+		HostScreen host = Play.Open<HostScreen>("Host");
 		host.wager.text = "$5,000|";
 		Play.Press("Host", "CheckWager");
 		Assert.Equal("$5,000", host.wager.text);
@@ -58,7 +52,7 @@ public class HostScreenTests
 	public void HostingAPrivateRaceGivesAPinTheKeypadCanType()
 	{
 		Play.FreshGame();
-		OpenHost();
+		Play.Open<HostScreen>("Host");
 		Play.Press("Host", "ChooseRight");
 		Play.Press("Host", "Choose660");
 		Play.Press("Host", "SetPrivate");
@@ -81,7 +75,7 @@ public class HostScreenTests
 	{
 		Play.FreshGame();
 		Play.Screen<HostScreen>("Host").raceType = MultiplayerRaceType.HEADS_UP;
-		OpenHost();
+		Play.Open<HostScreen>("Host");
 		Play.Press("Host", "ChoosePro");
 		Play.Press("Host", "HostNow");
 

@@ -52,6 +52,24 @@ public static class Play
 			Engine.Frame(Scene.FRAME_TIME);
 	}
 
+	/// <summary>
+	/// Opens a screen as its menu button does.
+	/// </summary>
+	public static T Open<T>(string name) where T : Component
+	{
+		Press("UI", "ShowScreen", name);
+		return Screen<T>(name);
+	}
+
+	/// <summary>
+	/// Taps the keys of a keypad screen.
+	/// </summary>
+	public static void Type(string screen, string keys)
+	{
+		foreach (char key in keys)
+			Press(screen, "Entry", key.ToString());
+	}
+
 	public static T Screen<T>(string name) where T : Component
 	{
 		return Scene.Find(name).GetComponent<T>();

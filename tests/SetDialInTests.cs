@@ -9,22 +9,16 @@ public class SetDialInTests
 		return Play.Screen<SetDialIn>("DialIn");
 	}
 
-	static void Type(string keys)
-	{
-		foreach (char key in keys)
-			Play.Press("DialIn", "Entry", key.ToString());
-	}
-
 	[Fact]
 	public void EntryReplacesTheZeroAndStaysAtOrUnderTwenty()
 	{
 		Play.FreshGame();
 		SetDialIn dialIn = OpenDialIn();
 		Assert.Equal("0", dialIn.current.text);
-		Type("7..523409");
+		Play.Type("DialIn", "7..523409");
 		Assert.Equal("7.5234", dialIn.current.text);
 		Play.Press("DialIn", "Clear");
-		Type("25");
+		Play.Type("DialIn", "25");
 		Assert.Equal("2", dialIn.current.text);
 		Play.Press("DialIn", "Backspace");
 		Assert.Equal(string.Empty, dialIn.current.text);

@@ -3,12 +3,6 @@ using Xunit;
 
 public class SettingsTests
 {
-	static SettingsScreen OpenSettings()
-	{
-		Play.Press("UI", "ShowScreen", "Settings");
-		return Play.Screen<SettingsScreen>("Settings");
-	}
-
 	static void Rename(SettingsScreen settings, string name)
 	{
 		settings.racerName.text = name;
@@ -19,7 +13,7 @@ public class SettingsTests
 	public void ANameMustBeCleanAndOfFittingLength()
 	{
 		Play.FreshGame();
-		SettingsScreen settings = OpenSettings();
+		SettingsScreen settings = Play.Open<SettingsScreen>("Settings");
 		Assert.Equal("Guest", settings.racerName.text);
 
 		Rename(settings, "SHITkicker");
@@ -40,7 +34,7 @@ public class SettingsTests
 	public void TogglesSaveTheChoiceAndShowIt()
 	{
 		Play.FreshGame();
-		SettingsScreen settings = OpenSettings();
+		SettingsScreen settings = Play.Open<SettingsScreen>("Settings");
 		Assert.Equal(UIUtility.chosenColor, settings.enableSound.defaultColor);
 		Assert.Equal(UIUtility.chosenColor, settings.enableVideoAds.defaultColor);
 		Assert.Equal(UIUtility.chosenColor, settings.disableErrorLogging.defaultColor);
@@ -65,7 +59,7 @@ public class SettingsTests
 	public void TheChosenQualityIsWhatLodAppliesOnStart()
 	{
 		Play.FreshGame();
-		SettingsScreen settings = OpenSettings();
+		SettingsScreen settings = Play.Open<SettingsScreen>("Settings");
 		Assert.Equal(UIUtility.chosenColor, settings.medium.defaultColor);
 
 		Play.Press("Settings", "ChooseLow");

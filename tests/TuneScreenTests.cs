@@ -3,17 +3,11 @@ using Xunit;
 
 public class TuneScreenTests
 {
-	static TuneScreen OpenTune()
-	{
-		Play.Press("UI", "ShowScreen", "Tune");
-		return Play.Screen<TuneScreen>("Tune");
-	}
-
 	[Fact]
 	public void BlocksCoverWhatTheCarHasNotInstalled()
 	{
 		Play.FreshGame();
-		TuneScreen tune = OpenTune();
+		TuneScreen tune = Play.Open<TuneScreen>("Tune");
 		Assert.True(tune.transmissionBlock.activeSelf);
 		Assert.True(tune.suspensionBlock.activeSelf);
 		Assert.True(tune.launchBlock.activeSelf);
@@ -25,7 +19,7 @@ public class TuneScreenTests
 
 		GameState.CurrentVehicle.InstallModifications(new int[] { Modification.GetByName("Adjustable Transmission").id });
 		Play.Press("UI", "ShowScreen", "Dyno");
-		OpenTune();
+		Play.Open<TuneScreen>("Tune");
 		Assert.False(tune.transmissionBlock.activeSelf);
 		Assert.True(tune.suspensionBlock.activeSelf);
 	}
@@ -34,7 +28,7 @@ public class TuneScreenTests
 	public void BuyingAPartPaysAndUncoversItsSliders()
 	{
 		Play.FreshGame();
-		TuneScreen tune = OpenTune();
+		TuneScreen tune = Play.Open<TuneScreen>("Tune");
 		Play.Press("Tune", "BuyLaunch");
 		Assert.Equal(19000, GameState.Cash);
 		Assert.True(GameState.CurrentVehicle.HasModificationInstalled("Adjustable Computer"));
@@ -48,13 +42,13 @@ public class TuneScreenTests
 	{
 		Play.FreshGame();
 		GameState.AddCash(-20000);
-		TuneScreen tune = OpenTune();
+		TuneScreen tune = Play.Open<TuneScreen>("Tune");
 		Play.Press("Tune", "BuyTransmission");
 		Assert.True(Scene.Find("BuyCoins").activeSelf);
 		Assert.Equal(1000, GameState.Cash);
 		Assert.False(GameState.CurrentVehicle.HasModification(Modification.GetByName("Adjustable Transmission").id));
 
-		OpenTune();
+		Play.Open<TuneScreen>("Tune");
 		Play.Press("Tune", "BuyTune");
 		Assert.True(Scene.Find("BuyCoins").activeSelf);
 		Assert.Equal(1000, GameState.Cash);
@@ -64,7 +58,7 @@ public class TuneScreenTests
 	public void ATuneSavedFromTheSlidersLoadsBack()
 	{
 		Play.FreshGame();
-		TuneScreen tune = OpenTune();
+		TuneScreen tune = Play.Open<TuneScreen>("Tune");
 		Play.Press("Tune", "LoadTune");
 		Assert.Equal(2.66f, tune.firstRatio.Value, 3);
 
@@ -90,7 +84,7 @@ public class TuneScreenTests
 	public void ClearingTheTuneNeedsTwoTaps()
 	{
 		Play.FreshGame();
-		TuneScreen tune = OpenTune();
+		TuneScreen tune = Play.Open<TuneScreen>("Tune");
 		tune.tirePSI.Value = 12f;
 		Play.Press("Tune", "SaveTune");
 
@@ -112,7 +106,7 @@ public class TuneScreenTests
 		GameState.IsMember = true;
 		Vehicle car = GameState.CurrentVehicle;
 		car.InstallModifications(new int[] { Modification.GetByName("Stage 4 Turbo").id, Modification.GetByName("Race Big Block").id, Modification.GetByName("Custom Race Heads").id, Modification.GetByName("Custom Tuned Headers").id, Modification.GetByName("Custom Grind Cam").id });
-		TuneScreen tune = OpenTune();
+		TuneScreen tune = Play.Open<TuneScreen>("Tune");
 		Assert.Equal("$4,000", tune.customeTuneCashCost.text);
 
 		Play.Press("Tune", "BuyTune");
@@ -126,7 +120,7 @@ public class TuneScreenTests
 	public void HelpShowsTheMechanicBlockUntilAllThreeAdjustablePartsAreOwned()
 	{
 		Play.FreshGame();
-		TuneScreen tune = OpenTune();
+		TuneScreen tune = Play.Open<TuneScreen>("Tune");
 		Play.Press("Tune", "ShowScreen", "Help");
 		Assert.True(tune.screens[1].activeSelf);
 		Assert.False(tune.screens[0].activeSelf);
@@ -145,7 +139,7 @@ public class TuneScreenTests
 	public void SliderStepsMoveByTheStepWithinTheRange()
 	{
 		Play.FreshGame();
-		TuningSlider fuel = OpenTune().fuelRate;
+		TuningSlider fuel = Play.Open<TuneScreen>("Tune").fuelRate;
 		fuel.Value = 0f;
 		Play.Press("fuelRate", "Increase");
 		Assert.Equal(1f, fuel.Value, 3);

@@ -92,7 +92,6 @@ namespace UnityEngine
 
 	public enum RigidbodyConstraints
 	{
-		None = 0,
 		FreezePositionX = 2,
 		FreezePositionZ = 8,
 		FreezeRotationY = 32
