@@ -160,7 +160,7 @@ public static class Scene
 		}
 	}
 
-	public static Component Add(GameObject go, Type type)
+	static Component Add(GameObject go, Type type)
 	{
 		return (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
 	}
