@@ -146,6 +146,7 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 		RaceTiming.Instance.Reset -= HandleReset;
 		RaceTiming.Instance.Staged -= HandleStaged;
 		RaceTiming.Instance.DQ -= HandleDQ;
+		RaceTiming.Instance.GreenLightExpected -= GreenLightExpected;
 		destroyed = true;
 	}
 
@@ -169,8 +170,8 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 			MultiplayerManager.Instance.hadNetworkedCar = false;
 		}
 
-		// HandleReset calls Initialize, which subscribes again each time; events can end up with
-		// repeated handlers.
+		// HandleReset calls Initialize, so each handler is taken off before it is added.
+		RaceTiming.Instance.Reset -= HandleReset;
 		RaceTiming.Instance.Reset += HandleReset;
 
 		originalFrontGrip = carAxles.frontAxle.forwardGripFactor;
@@ -196,6 +197,7 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 		greenLight = false;
 		greenLightTime = 0f;
 		launchedTime = 0f;
+		launchHelperAmount = -1f;
 		expectedGreenTime = 0f;
 		preStagedTime = 5000f;
 		
@@ -229,11 +231,14 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 		
 		
 		// Events to subscribe to
+		RaceTiming.Instance.GreenLightExpected -= GreenLightExpected;
 		RaceTiming.Instance.GreenLightExpected += GreenLightExpected;
 
 
 		UIController.Instance.brakeButton.SetActive(false);
+		RaceTiming.Instance.Staged -= HandleStaged;
 		RaceTiming.Instance.Staged += HandleStaged;
+		RaceTiming.Instance.DQ -= HandleDQ;
 		RaceTiming.Instance.DQ += HandleDQ;
 		
 		maxRPM = carDrivetrain.maxRPM;
@@ -352,9 +357,9 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 			
 		}
 		
-		// The helper force skips the vehicle named "FunnyCar"; this reads CurrentVehicle, which
-		// HandleReset treats as possibly null.
-		if(launched && Time.time - launchedTime < launchHelperDuration && GameState.CurrentVehicle.resourceName != "FunnyCar"){
+		// The helper force skips the vehicle named "FunnyCar"; CurrentVehicle is null when racing a
+		// hired vehicle, as HandleReset allows.
+		if(launched && Time.time - launchedTime < launchHelperDuration && (GameState.CurrentVehicle == null || GameState.CurrentVehicle.resourceName != "FunnyCar")){
 			// Falls linearly from 1 at launch to 0 after launchHelperDuration seconds.
 			float helperAmount = 1 - (Time.time - launchedTime) / launchHelperDuration; //Should be in range 0-1 depending on how long it's been from greenlight time
 			// Computed once per launch and cached; -1 marks it as not yet set.

@@ -158,6 +158,17 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void EachCarListensToTheRaceOnce()
+	{
+		RaceTiming timing = StartRace(false, TreeType.FULL);
+		foreach (string name in new string[] { "Reset", "Staged", "DQ", "GreenLightExpected" })
+		{
+			System.Delegate handlers = (System.Delegate)typeof(RaceTiming).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(timing);
+			Assert.Equal(2, handlers.GetInvocationList().Length);
+		}
+	}
+
+	[Fact]
 	public void AProTreeTurnsGreenSooner()
 	{
 		RaceTiming timing = StartRace(false, TreeType.PRO);
