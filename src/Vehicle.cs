@@ -509,6 +509,7 @@ public class Vehicle {
 		vehicle.hasZoomies = false;
 		vehicle.hasSideExit = false;
 		vehicle.powerAdderStage = 0;
+		vehicle.block = "Small Block";
 		vehicle.isOwned = own == 1 ? true : false;
 		vehicle.tune.LoadDefaults ();
 		// The defaults load on the old table, which is then replaced by one built from the saved
@@ -592,8 +593,6 @@ public class Vehicle {
 						if (n.Contains ("THREE")) {
 							vehicle.powerAdderStage = 4;
 						}
-						// The block only changes when an installed part names one, otherwise the
-						// value from before the load stays.
 						if (n.Contains ("STOCK BLOCK") || n.Contains ("SMALL BLOCK") ) {
 							vehicle.block = "Small Block";
 						}
@@ -700,19 +699,18 @@ public class Vehicle {
 	}
 
 	/// <summary>
-	/// Reads GameState.CurrentVehicle, not this car, and turbo overrides nitrous, which overrides
-	/// blower.
+	/// Turbo overrides nitrous, which overrides blower.
 	/// </summary>
 	public string PowerAdder {
 		get {
 			string r = "Naturally Aspirated";
-			if (GameState.CurrentVehicle.hasBlower) {
+			if (hasBlower) {
 				r = "Blown";
 			}
-			if (GameState.CurrentVehicle.hasNitrous) {
+			if (hasNitrous) {
 				r = "Nitrous";
 			}
-			if (GameState.CurrentVehicle.hasTurbo) {
+			if (hasTurbo) {
 				r = "Turbo";
 			}
 			return r;

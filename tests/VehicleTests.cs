@@ -95,4 +95,16 @@ public class VehicleTests
 		Assert.Equal("1,0,0.5|True|False|False|False|Street Tires|Blown||" + "|Drag|True|False|1", car.Serialized());
 		Assert.Equal("Blown Small Block on Street Tires", car.FullComboString());
 	}
+
+	[Fact]
+	public void ACarThatIsNotCurrentReportsItsOwnPowerAdder()
+	{
+		Play.FreshGame();
+		Vehicle other = Vehicle.GetByResourceName("Bite");
+		other.InstallModifications(new int[] { Id("Stage 1 Blower") });
+		Assert.NotSame(other, GameState.CurrentVehicle);
+		Assert.Equal("Blown", other.PowerAdder);
+		Assert.Equal(2, other.ComboType());
+		Assert.Equal("Naturally Aspirated", GameState.CurrentVehicle.PowerAdder);
+	}
 }
