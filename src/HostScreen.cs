@@ -69,6 +69,8 @@ public class HostScreen : MonoBehaviour {
 			break;
 		case MultiplayerRaceType.GRUDGE:
 			title.text = "Host Grudge Race";
+			bracketOptions.SetActive(false);
+			headsUpOptions.SetActive(true);
 			ChooseGrudgeRace();
 			break;
 		case MultiplayerRaceType.HEADS_UP:
@@ -289,7 +291,7 @@ public class HostScreen : MonoBehaviour {
             }           
         }
         
-        if (newWager < GameState.Cash || Utility.CashCostToGoldCost(newWager) < GameState.Gold) {
+        if (newWager <= GameState.Cash || Utility.CashCostToGoldCost(newWager) <= GameState.Gold) {
             currentWager = newWager;
         }
         
@@ -323,7 +325,7 @@ public class HostScreen : MonoBehaviour {
 			currentWager = int.Parse(wagerTemp);		
             DisplayWager();
 
-            if (currentWager < GameState.Cash || Utility.CashCostToGoldCost(currentWager) < GameState.Gold)
+            if (currentWager <= GameState.Cash || Utility.CashCostToGoldCost(currentWager) <= GameState.Gold)
             {
                 wagerValid = true;
             }

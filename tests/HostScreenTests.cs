@@ -25,7 +25,20 @@ public class HostScreenTests
 
 		GameState.AddCash(-20500);
 		Press("IncrementWager", 6);
-		Assert.Equal("$400", host.wager.text);
+		Assert.Equal("$500", host.wager.text);
+	}
+
+	[Fact]
+	public void AGrudgeRaceShowsTheHeadsUpOptionsAfterABracketRace()
+	{
+		Play.FreshGame();
+		HostScreen host = Play.Open<HostScreen>("Host");
+		Assert.True(host.bracketOptions.activeSelf);
+		Play.Press("UI", "ShowScreen", "Settings");
+		host.raceType = MultiplayerRaceType.GRUDGE;
+		Play.Open<HostScreen>("Host");
+		Assert.False(host.bracketOptions.activeSelf);
+		Assert.True(host.headsUpOptions.activeSelf);
 	}
 
 	[Fact]
