@@ -364,6 +364,14 @@ public class ApplyVehicleStyle : MonoBehaviour
 			SetHoodColor();
 			SetSpoilerColor();
 		}
+		else if (bodyRenderer == null)
+		{
+			// With no body renderer only mainMaterial is recoloured, as SetColor() does.
+			mainMaterial.color = color;
+
+			SetHoodColor();
+			SetSpoilerColor();
+		}
 		else
 		{
 			Material[] materials = new Material[bodyRenderer.materials.Length];

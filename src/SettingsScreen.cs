@@ -47,12 +47,12 @@ public class SettingsScreen : MonoBehaviour
 			UIController.Instance.PopMessage("Name must not contain bad words.");
 			revert = true;
 		}
-		else if(this.racerName.text.Length < 4)
+		else if(newName.Length < 4)
 		{
 			UIController.Instance.PopMessage("Name must be more than 4 characters long.");
 			revert = true;
 		}
-		else if(this.racerName.text.Length > 20)
+		else if(newName.Length > 20)
 		{
 			UIController.Instance.PopMessage("Name must be less than 20 characters long.");
 			revert = true;
