@@ -59,7 +59,7 @@ public class GameState
             // the AppliedMemberDynoBonus flag.
             if (dynoBalance == -1 && legitCheck)
             {
-                dynoBalance = 5;
+                dynoBalance = FREE_DYNO_RUNS;
                 if (IsMember && DataStore.GetInt("AppliedMemberDynoBonus", 0) == 0)
                 {
                     dynoBalance += 5;
@@ -245,9 +245,9 @@ public class GameState
 			SetGoldBalance(0);
 		}
 
-		int TotalLoads = DataStore.GetInt("TotalLoads", 0);
-		TotalLoads++;
-		DataStore.SetInt("TotalLoads", TotalLoads);
+		int totalLoads = DataStore.GetInt("TotalLoads", 0);
+		totalLoads++;
+		DataStore.SetInt("TotalLoads", totalLoads);
 
 		// Negative balances are raised to 0 on load; a failed checksum already reads as 0.
 		if (Gold < 0)
@@ -496,7 +496,7 @@ public class GameState
 
     public static void AddCash(long amount)
     {
-        SetCashBalance(GameState.Cash + (long)amount);
+        SetCashBalance(GameState.Cash + amount);
     }
 
     public static void AddRep()
@@ -525,7 +525,7 @@ public class GameState
 
     public static void SpendCash(long amount)
     {
-        SetCashBalance(GameState.Cash - (long)amount);
+        SetCashBalance(GameState.Cash - amount);
     }
 
     public static void SpendGold(int amount)

@@ -196,7 +196,7 @@ public class Vehicle {
 					tp = tp + (tp * (Modification.Modifications [modifications [i]].strength / 100f));
 				}
 			}
-			return Mathf.Min(96, tp);
+			return Mathf.Min(GameState.MAX_STRENGTH, tp);
 		}
 	}
 
@@ -229,7 +229,7 @@ public class Vehicle {
 				}
 			}
 			// A floor rather than a ceiling, so no car reads lighter than 880.
-			return Mathf.Max(tp, 880);
+			return Mathf.Max(tp, GameState.MIN_WEIGHT);
 		}
 	}
 
@@ -247,7 +247,7 @@ public class Vehicle {
 			}
 			// Only this excluded variant clamps at zero; TotalGrip caps at 5 without a lower
 			// bound.
-			return Mathf.Clamp(tg, 0f, 5f);
+			return Mathf.Clamp(tg, 0f, GameState.MAX_GRIP);
 		}
 	}
 
@@ -263,7 +263,7 @@ public class Vehicle {
 					tg = tg + (tg * (Modification.Modifications [modifications [i]].grip / 100f));
 				}
 			}
-			return Mathf.Min(tg, 5f);
+			return Mathf.Min(tg, GameState.MAX_GRIP);
 		}
 	}
 
