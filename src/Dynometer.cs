@@ -92,7 +92,6 @@ public class Dynometer : MonoBehaviour {
 		// or tune.
 		if (powerMultiplier > 0) {
 			for (int i = 0; i < basePowerCurve.Length; i++) {
-				float addPower = powerMultiplier;
 				float engineBoost = 0f;
 				switch (powerAdderType) {
 				case 1:
@@ -110,7 +109,7 @@ public class Dynometer : MonoBehaviour {
 					engineBoost *= .03f * (powerAdderPercentage * 2f);
 					break;
 				}
-				power[i] = basePowerCurve[i] * addPower;
+				power[i] = basePowerCurve[i] * powerMultiplier;
 				power[i] = power[i] + power[i] * engineBoost;
 				// random power stuff
 				power[i] = power[i] + power[i] * UnityEngine.Random.Range(range.x, range.y);
@@ -126,17 +125,16 @@ public class Dynometer : MonoBehaviour {
 			dataPoints[i+1] = power[j];
 			j++;
 		}
-		double[] hpPoints = dataPoints;
 		
 		graphValuesHP = new WMG_List<Vector2>();
 		float maxHeightForAxis = 0;
-		for (int i = 0; i < hpPoints.Length; i+= 2) {
-			if (hpPoints [i + 1] * 1.1f > maxHeightForAxis) {
-				maxHeightForAxis = (float)hpPoints [i + 1] * 1.1f;
+		for (int i = 0; i < dataPoints.Length; i+= 2) {
+			if (dataPoints [i + 1] * 1.1f > maxHeightForAxis) {
+				maxHeightForAxis = (float)dataPoints [i + 1] * 1.1f;
 			}
 			// Points at 1500 rpm and below still raise the axis height but are not drawn.
-			if ((float)hpPoints [i] > 1500) {
-				graphValuesHP.Add (new Vector2 ((float)hpPoints [i], (float)hpPoints [i + 1]));
+			if (dataPoints [i] > 1500) {
+				graphValuesHP.Add (new Vector2 ((float)dataPoints [i], (float)dataPoints [i + 1]));
 			}
 		}
 		
@@ -194,43 +192,43 @@ public class Dynometer : MonoBehaviour {
 		// Entries 0! to 32!, so Bernstein degrees above 32 would index past the table.
 		double[] Fact = new double[33];
 		Fact [0] = 1;
-		Fact [1] = (double)1;
-		Fact [2] = (double)2 * Fact[1];
-		Fact [3] = (double)3 * Fact [2];
-		Fact [4] = (double)4 * Fact [3];
-		Fact [5] = (double)5 * Fact [4];
-		Fact [6] = (double)6 * Fact [5];
-		Fact [7] = (double)7 * Fact [6];
-		Fact [8] = (double)8 * Fact [7];
-		Fact [9] = (double)9 * Fact [8];
-		Fact [10] = (double)10 * Fact [9];
-		Fact [11] = (double)11 * Fact [10];
-		Fact [12] = (double)12 * Fact [11];
+		Fact [1] = 1;
+		Fact [2] = 2 * Fact[1];
+		Fact [3] = 3 * Fact [2];
+		Fact [4] = 4 * Fact [3];
+		Fact [5] = 5 * Fact [4];
+		Fact [6] = 6 * Fact [5];
+		Fact [7] = 7 * Fact [6];
+		Fact [8] = 8 * Fact [7];
+		Fact [9] = 9 * Fact [8];
+		Fact [10] = 10 * Fact [9];
+		Fact [11] = 11 * Fact [10];
+		Fact [12] = 12 * Fact [11];
 		
-		Fact [13] = (double)13 * Fact [12];
-		Fact [14] = (double)14 * Fact [13];
-		Fact [15] = (double)15 * Fact [14];
-		Fact [16] = (double)16 * Fact [15];
+		Fact [13] = 13 * Fact [12];
+		Fact [14] = 14 * Fact [13];
+		Fact [15] = 15 * Fact [14];
+		Fact [16] = 16 * Fact [15];
 		
-		Fact [17] = (double)17 * Fact [16];
-		Fact [18] = (double)18 * Fact [17];
-		Fact [19] = (double)19 * Fact [18];
-		Fact [20] = (double)20 * Fact [19];
+		Fact [17] = 17 * Fact [16];
+		Fact [18] = 18 * Fact [17];
+		Fact [19] = 19 * Fact [18];
+		Fact [20] = 20 * Fact [19];
 		
-		Fact [21] = (double)21 * Fact [20];
-		Fact [22] = (double)22 * Fact [21];
-		Fact [23] = (double)23 * Fact [22];
-		Fact [24] = (double)24 * Fact [23];
+		Fact [21] = 21 * Fact [20];
+		Fact [22] = 22 * Fact [21];
+		Fact [23] = 23 * Fact [22];
+		Fact [24] = 24 * Fact [23];
 		
-		Fact [25] = (double)25 * Fact [24];
-		Fact [26] = (double)26 * Fact [25];
-		Fact [27] = (double)27 * Fact [26];
-		Fact [28] = (double)28 * Fact [27];
+		Fact [25] = 25 * Fact [24];
+		Fact [26] = 26 * Fact [25];
+		Fact [27] = 27 * Fact [26];
+		Fact [28] = 28 * Fact [27];
 		
-		Fact [29] = (double)29 * Fact [28];
-		Fact [30] = (double)30 * Fact [29];
-		Fact [31] = (double)31 * Fact [30];
-		Fact [32] = (double)32 * Fact [31];
+		Fact [29] = 29 * Fact [28];
+		Fact [30] = 30 * Fact [29];
+		Fact [31] = 31 * Fact [30];
+		Fact [32] = 32 * Fact [31];
 		
 		FactorialLookup = Fact;
 	}

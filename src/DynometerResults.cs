@@ -43,13 +43,13 @@ public class DynometerResults{
    /// Starts from (0, 0), so an empty array or all non-positive values return (0, 0).
    /// </summary>
    private Vector2 GetMax(Vector2[] input){
-      Vector2 BestValue = new Vector2(0, 0);
-      foreach (Vector2 Value in input){
-         if (Value.y > BestValue.y){
-            BestValue = new Vector2(Value.x, Value.y);
+      Vector2 bestValue = new Vector2(0, 0);
+      foreach (Vector2 value in input){
+         if (value.y > bestValue.y){
+            bestValue = new Vector2(value.x, value.y);
          }
       }
-      return BestValue;
+      return bestValue;
    }
    private float GetAverage(Vector2[] input){
       float total = 0;
