@@ -278,10 +278,10 @@ public class ApplyVehicleStyle : MonoBehaviour
 		Destroy(leftRearHolder.transform.GetChild(0).gameObject);
 		Destroy(rightRearHolder.transform.GetChild(0).gameObject);
 		
-		GameObject fl = (GameObject)Instantiate(Resources.Load(wheelName + "Whl Drag FL")) as GameObject;
-		GameObject fr = (GameObject)Instantiate(Resources.Load(wheelName + "Whl Drag FR")) as GameObject;
-		GameObject rl = (GameObject)Instantiate(Resources.Load(wheelName + "Whl Drag RL")) as GameObject;
-		GameObject rr = (GameObject)Instantiate(Resources.Load(wheelName + "Whl Drag RR")) as GameObject;
+		GameObject fl = (GameObject)Instantiate(Resources.Load(wheelName + "Whl Drag FL"));
+		GameObject fr = (GameObject)Instantiate(Resources.Load(wheelName + "Whl Drag FR"));
+		GameObject rl = (GameObject)Instantiate(Resources.Load(wheelName + "Whl Drag RL"));
+		GameObject rr = (GameObject)Instantiate(Resources.Load(wheelName + "Whl Drag RR"));
 
 		// Setting the parent keeps the world pose, so the local scale, position and rotation are
 		// reassigned afterwards, relative to the holder.

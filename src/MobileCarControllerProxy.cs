@@ -493,7 +493,6 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 			if(staged && !launched && Input.GetMouseButton(0))
 			{
 				RaycastHit hit;
-				hit = new RaycastHit();
 				Ray myRay = UIController.Instance.uiCamera.ScreenPointToRay(Input.mousePosition);
 				
 				if(Physics.Raycast(myRay, out hit, 100)){
@@ -580,7 +579,6 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 			if(Input.GetMouseButtonDown(0))
 			{
 				RaycastHit hit;
-				hit = new RaycastHit();
 				Ray myRay = UIController.Instance.uiCamera.ScreenPointToRay(Input.mousePosition);
 				if(Physics.Raycast(myRay, out hit, 100)){
 					
@@ -615,7 +613,6 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 			//Mouse up event on button
 			if(Input.GetMouseButtonUp(0)){
 				RaycastHit hit;
-				hit = new RaycastHit();
 				Ray myRay = UIController.Instance.uiCamera.ScreenPointToRay(Input.mousePosition);
 				if(Physics.Raycast(myRay, out hit, 100)){
 					if(hit.collider.gameObject.name == "Brake" && !blewUp){
@@ -851,8 +848,6 @@ public class MobileCarControllerProxy : Photon.MonoBehaviour
 
 			stream.Serialize(ref newPos);
 			stream.Serialize(ref newRot);
-
-			Vector3 newMovement = newPos - latestCorrectPos;
 
 			// Forward movement since the last packet; it drives the catch-up offset and wheel
 			// spin.

@@ -1,6 +1,4 @@
 using System;
-#if !(UNITY_WEBPLAYER)
-#endif
 using UnityEngine;
 
 public class SettingsScreen : MonoBehaviour
@@ -25,7 +23,6 @@ public class SettingsScreen : MonoBehaviour
 
 	// Use this for initialization
 	private void Start () {
-		string racerName = GameState.RacerName;
 		LoadSettings();
 		this.googlePlay.SetActive(false);
 
